@@ -1,0 +1,3 @@
+namespace ObleVan.RemoteEvents {
+    public delegate void RemoteEventCall(RemoteEvent x);
+}

@@ -36,7 +36,7 @@ namespace ObleVan
                     return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, 0, data.Length));
                 }
             }
-            catch (CryptographicException)
+            catch (Exception e) when (e is CryptographicException || e is ArgumentException)
             {
                 return null;
             }

@@ -167,9 +167,11 @@ namespace ObleVan
             APIResponce resp = this.appAPI.RunCommand(true, "NewTrial");
             if (resp.HadConnectError)
             {
+                Opps("{product} could not reach the licence server to start your free trial. Please try again later, or call {phone}.");
             }
             else
             {
+                if (!resp.Success) Opps("Your free trial of {product} could not be started. Please call {phone}.");
                 if (resp.Success)
                 {
                     DateTime expires = System.DateTime.UtcNow;

@@ -31,8 +31,15 @@ namespace ObleVan.RemoteEvents
         private void OnConnectRequest(IAsyncResult ar)
         {
             Socket listener = (Socket)ar.AsyncState;
-            this.NewConnection(listener.EndAccept(ar));
-            listener.BeginAccept(new AsyncCallback(this.OnConnectRequest), listener);
+            try
+            {
+                this.NewConnection(listener.EndAccept(ar));
+                listener.BeginAccept(new AsyncCallback(this.OnConnectRequest), listener);
+            }
+            catch (ObjectDisposedException)
+            {
+                // The server was disposed.
+            }
         }
 
         private void NewConnection(Socket sockClient)

@@ -32,6 +32,7 @@ namespace ObleVan
         HitTest dragHit = HitTest.HTNOWHERE;
         Point dragStart;
         Rectangle dragBounds;
+        Rectangle restoreBounds = Rectangle.Empty;
 
         public TrueForm()
         {
@@ -126,7 +127,7 @@ namespace ObleVan
                     if (ButtonBounds(kind).Contains(p)) return kind;
                 }
             }
-            if (this.SkinScheme == WindowSkinScheme.Sizable && this.WindowState == FormWindowState.Normal)
+            if (this.SkinScheme == WindowSkinScheme.Sizable && restoreBounds.IsEmpty)
             {
                 bool left = p.X < Grip, right = p.X >= this.Width - Grip, top = p.Y < Grip, bottom = p.Y >= this.Height - Grip;
                 if (top && left) return HitTest.HTTOPLEFT;
@@ -161,7 +162,7 @@ namespace ObleVan
             Point p = PointToScreen(e.Location);
             int dx = p.X - dragStart.X, dy = p.Y - dragStart.Y;
             Rectangle b = dragBounds;
-            if (dragHit == HitTest.HTCAPTION && this.WindowState == FormWindowState.Normal)
+            if (dragHit == HitTest.HTCAPTION && restoreBounds.IsEmpty)
             {
                 this.Location = new Point(b.X + dx, b.Y + dy);
                 return;
@@ -181,7 +182,17 @@ namespace ObleVan
             if (pressed != HitTestAt(e.Location) || !IsButtonEnabled(pressed)) return;
             if (pressed == HitTest.HTCLOSE) this.Close();
             else if (pressed == HitTest.HTMINBUTTON) this.WindowState = FormWindowState.Minimized;
-            else if (pressed == HitTest.HTMAXBUTTON) this.WindowState = this.WindowState == FormWindowState.Maximized ? FormWindowState.Normal : FormWindowState.Maximized;
+            else if (pressed == HitTest.HTMAXBUTTON && restoreBounds.IsEmpty)
+            {
+                // Maximized by hand: a frameless window has no window manager frame to maximize it.
+                restoreBounds = this.Bounds;
+                this.Bounds = Screen.FromControl(this).WorkingArea;
+            }
+            else if (pressed == HitTest.HTMAXBUTTON)
+            {
+                this.Bounds = restoreBounds;
+                restoreBounds = Rectangle.Empty;
+            }
         }
 
         static Cursor SizeCursor(HitTest hit)

@@ -12,8 +12,8 @@ namespace ObleVan
     /// </summary>
     public class TrueForm : Form
     {
-        public const int CaptionHeight = 30;
-        public const int FooterHeight = 24;
+        const int CaptionHeight = 30;
+        const int FooterHeight = 24;
         const int Grip = 6;
         static readonly Padding BorderWidths = new Padding(4);
         static readonly Bitmap captionTexture = Properties.Resources.skin_caption;

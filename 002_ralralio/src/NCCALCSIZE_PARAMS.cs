@@ -8,6 +8,6 @@ namespace ralralio {
         public RECT rect0;
         public RECT rect1;
         public RECT rect2;
-        public WINDOWPOS IntPtr;
+        public IntPtr lppos;
     }
 }

@@ -18,7 +18,15 @@ namespace ralralio {
         [DllImport("UxTheme.dll", EntryPoint = "SetWindowThemeAttribute")]
         public static extern int SetWindowThemeAttribute(IntPtr hwnd, WindowThemeAttributeType eAttribute, IntPtr pvAttribute, UInt32 cbAttribute);
 
-        [DllImport("UxTheme.dll", EntryPoint = "SetWindowThemeNonClientAttributes")]
-        public static extern int SetWindowThemeNonClientAttributes(IntPtr hwnd, WindowThemeNonClientAttributeFlags dwMask, WindowThemeNonClientAttributeFlags dwAttributes);
+        [DllImport("UxTheme.dll", EntryPoint = "SetWindowThemeAttribute")]
+        static extern int SetWindowThemeAttribute(IntPtr hwnd, WindowThemeAttributeType eAttribute, UInt32[] pvAttribute, UInt32 cbAttribute);
+
+        /// <summary>
+        /// UxTheme exports no function of this name: the flags go to SetWindowThemeAttribute as a
+        /// WTA_OPTIONS block, the values first, then the mask.
+        /// </summary>
+        public static int SetWindowThemeNonClientAttributes(IntPtr hwnd, WindowThemeNonClientAttributeFlags dwMask, WindowThemeNonClientAttributeFlags dwAttributes) {
+            return SetWindowThemeAttribute(hwnd, WindowThemeAttributeType.WTA_NONCLIENT, new UInt32[] { (UInt32)dwAttributes, (UInt32)dwMask }, 8);
+        }
     }
 }

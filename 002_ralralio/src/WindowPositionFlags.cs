@@ -37,8 +37,9 @@ namespace ralralio {
 		/// </summary>
 		SWP_AGG_NOPOSCHANGED = SWP_NOSIZE | SWP_NOMOVE | SWP_NOZORDER | SWP_NOCLIENTSIZE | SWP_NOCLIENTMOVE,
 		/// <summary>
-		/// Leaves out SWP_NOSIZE, so a size-only change still counts as a change under this mask.
+		/// Combined value is 0x1803: leaves out SWP_NOZORDER, so a Z-order-only change counts as no
+		/// geometry change under this mask.
 		/// </summary>
-		SWP_AGG_NOGEOMETRYCHANGED = SWP_NOMOVE | SWP_NOZORDER | SWP_NOCLIENTSIZE
+		SWP_AGG_NOGEOMETRYCHANGED = SWP_NOSIZE | SWP_NOMOVE | SWP_NOCLIENTSIZE | SWP_NOCLIENTMOVE
     }
 }

@@ -164,8 +164,7 @@ namespace ralralio
         }
         /// <summary>
         /// Draws the window icon and the caption buttons and records their combined size in
-        /// ControlBoxBounds. DrawCaptionText reads that size, so it gets the value from the
-        /// previous paint.
+        /// ControlBoxBounds. DrawCaptionText reads that size, so the buttons are drawn first.
         /// </summary>
         private static void DrawCaptionButtons(ref Graphics g, CaptionPaintData paint)
         {
@@ -250,13 +249,16 @@ namespace ralralio
                 {
                     flags |= TextFormatFlags.Left;
                 }
-                Font captionFont = SystemFonts.CaptionFont;
-                TextRenderer.DrawText(g, paint.Text, captionFont, titleBounds, paint.TextColor, flags);
+                using (Font captionFont = SystemFonts.CaptionFont)
+                {
+                    TextRenderer.DrawText(g, paint.Text, captionFont, titleBounds, paint.TextColor, flags);
+                }
             }
         }
         /// <summary>
-        /// Order matters: background first, then text, then buttons and icon on top. A zero width
-        /// or height draws nothing; negative sizes are not filtered here.
+        /// Order matters: background first, then buttons and icon, then the text, which keeps clear
+        /// of the buttons just measured. A zero width or height draws nothing; negative sizes are not
+        /// filtered here.
         /// </summary>
         public static void DrawCaption(Graphics g, CaptionPaintData paint)
         {
@@ -269,9 +271,9 @@ namespace ralralio
             DrawCaptionBackground(ref g, paint);
 
 
-            DrawCaptionText(ref g, paint);
-
             DrawCaptionButtons(ref g, paint);
+
+            DrawCaptionText(ref g, paint);
                        
         }
         /// <summary>

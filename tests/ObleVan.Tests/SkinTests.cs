@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using ObleVan;
 using ralralio;
@@ -98,6 +100,20 @@ namespace ObleVan.Tests
                 Assert.Equal(Color.Blue.ToArgb(), target.GetPixel(105, 11).ToArgb());
                 Assert.Equal(new Rectangle(0, 0, 90, 20), paint.ControlBoxBounds);
             }
+        }
+
+        [Fact]
+        public void Win32LayoutsAndMasksAreTheNativeOnes()
+        {
+            // WM_NCCALCSIZE's block: three RECTs, then a pointer to the WINDOWPOS.
+            Assert.Equal(3 * 16 + IntPtr.Size, Marshal.SizeOf(typeof(NCCALCSIZE_PARAMS)));
+
+            // A WM_WINDOWPOSCHANGED that changed only the Z order changed no geometry; a resize did.
+            WindowPositionFlags mask = WindowPositionFlags.SWP_AGG_NOGEOMETRYCHANGED;
+            WindowPositionFlags zOrderOnly = WindowPositionFlags.SWP_NOSIZE | WindowPositionFlags.SWP_NOMOVE | WindowPositionFlags.SWP_NOCLIENTSIZE | WindowPositionFlags.SWP_NOCLIENTMOVE | WindowPositionFlags.SWP_NOACTIVATE;
+            WindowPositionFlags resized = WindowPositionFlags.SWP_NOMOVE | WindowPositionFlags.SWP_NOZORDER | WindowPositionFlags.SWP_NOCLIENTMOVE;
+            Assert.Equal(mask, zOrderOnly & mask);
+            Assert.NotEqual(mask, resized & mask);
         }
 
         class ClickableForm : TrueForm

@@ -30,12 +30,12 @@ namespace ShortcutControl
             if (_active)
             {
                 //focus!
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#b7d9ed"), 1.0f), 1, Height - 1, Width - 2, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#b7d9ed"), 1.0f)) g.DrawLine(pen, 1, Height - 1, Width - 2, Height - 1);
                 // The top line runs from x=2 to Width-3, leaving two pixels at each end for the
                 // corner pixels drawn below.
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#3d7bad"), 1.0f), 2, 0, Width - 3, 0);
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#b5cfe7"), 1.0f), 0, 1, 0, Height - 1);
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#b5cfe7"), 1.0f), Width - 1, 1, Width - 1, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#3d7bad"), 1.0f)) g.DrawLine(pen, 2, 0, Width - 3, 0);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#b5cfe7"), 1.0f)) g.DrawLine(pen, 0, 1, 0, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#b5cfe7"), 1.0f)) g.DrawLine(pen, Width - 1, 1, Width - 1, Height - 1);
 
                 // A 1x1 bitmap recoloured with SetPixel is drawn with DrawImageUnscaled to place
                 // one exact pixel; each colour applies to the draws that follow it until the next
@@ -66,10 +66,10 @@ namespace ShortcutControl
             else
             {
                 //Not focused
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#e3e9ef"), 1.0f), 1, Height - 1, Width - 2, Height - 1);
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#abadb3"), 1.0f), 2, 0, Width - 3, 0);
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#e2e3ea"), 1.0f), 0, 1, 0, Height - 1);
-                g.DrawLine(new Pen(ColorTranslator.FromHtml("#dbdfe6"), 1.0f), Width - 1, 1, Width - 1, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#e3e9ef"), 1.0f)) g.DrawLine(pen, 1, Height - 1, Width - 2, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#abadb3"), 1.0f)) g.DrawLine(pen, 2, 0, Width - 3, 0);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#e2e3ea"), 1.0f)) g.DrawLine(pen, 0, 1, 0, Height - 1);
+                using (Pen pen = new Pen(ColorTranslator.FromHtml("#dbdfe6"), 1.0f)) g.DrawLine(pen, Width - 1, 1, Width - 1, Height - 1);
                 using (Bitmap bmp = new Bitmap(1, 1))
                 {
                     bmp.SetPixel(0, 0, ColorTranslator.FromHtml("#bbbdc2"));

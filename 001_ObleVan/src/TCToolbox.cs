@@ -74,6 +74,7 @@ namespace ObleVan {
                 g.DrawImage(logo, new Rectangle(0, 0, logo.Width, logo.Height));
                 g.DrawImage(myCap, new Rectangle(logo.Width + 4, 0, myCap.Width, myCap.Height));
             }
+            logo.Dispose();
             return bmpNew;
 
         }

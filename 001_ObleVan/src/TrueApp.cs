@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Security.Principal;
 using System.ComponentModel;
 using System.Resources;
+using System.Text.RegularExpressions;
 
 namespace ObleVan
 {
@@ -230,7 +231,8 @@ namespace ObleVan
             ProcessStartInfo processInfo = new ProcessStartInfo();
             processInfo.Verb = "runas";
             processInfo.FileName = fileName;
-            processInfo.Arguments = String.Join(" ", args);
+            // Each argument quoted, backslashes before a quote or at the end doubled, so it arrives whole.
+            processInfo.Arguments = String.Join(" ", Array.ConvertAll(args, arg => "\"" + Regex.Replace(Regex.Replace(arg, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\""));
             try
             {
                 Process.Start(processInfo);

@@ -69,7 +69,10 @@ namespace ObleVan
             base.OnPaint(e);
             WindowSkinRendererHelper.DrawWindow(e.Graphics, new WindowPaintData { Bounds = new Rectangle(Point.Empty, this.Size), BorderWidths = BorderWidths, BorderTexture = borderTexture });
 
-            if (caption.TitleGlyph == null) caption.TitleGlyph = TCToolbox.PaintCaption(new Bitmap(this.Icon.ToBitmap(), 16, 16));
+            if (caption.TitleGlyph == null)
+                using (Bitmap icon = this.Icon.ToBitmap())
+                using (Bitmap small = new Bitmap(icon, 16, 16))
+                    caption.TitleGlyph = TCToolbox.PaintCaption(small);
             caption.Bounds = new Rectangle(0, 0, this.Width, CaptionHeight);
             caption.Texture = captionTexture;
             caption.Text = this.Text;

@@ -25,6 +25,7 @@ namespace ObleVan.RemoteEvents
             }
             catch
             {
+                if (this.listener != null) this.listener.Close();
             }
         }
 
@@ -33,7 +34,14 @@ namespace ObleVan.RemoteEvents
             Socket listener = (Socket)ar.AsyncState;
             try
             {
-                this.NewConnection(listener.EndAccept(ar));
+                try
+                {
+                    this.NewConnection(listener.EndAccept(ar));
+                }
+                catch (SocketException)
+                {
+                    // This connection failed before it was accepted; the next one still is.
+                }
                 listener.BeginAccept(new AsyncCallback(this.OnConnectRequest), listener);
             }
             catch (ObjectDisposedException)
@@ -45,7 +53,7 @@ namespace ObleVan.RemoteEvents
         private void NewConnection(Socket sockClient)
         {
             SocketChatClient socketClient = new SocketChatClient(sockClient);
-            m_aryClients.Add(socketClient);
+            lock (m_aryClients) m_aryClients.Add(socketClient);
             socketClient.SetupRecieveCallback(this);
         }
 
@@ -58,7 +66,7 @@ namespace ObleVan.RemoteEvents
             {
                 //Close the socket and remove the client.
                 client.Sock.Close();
-                m_aryClients.Remove(client);
+                lock (m_aryClients) m_aryClients.Remove(client);
             }
             else
             {
@@ -99,15 +107,20 @@ namespace ObleVan.RemoteEvents
                 stream.Close();
             }
 
-            foreach (SocketChatClient client in m_aryClients)
+            lock (m_aryClients)
             {
-                try
+                foreach (SocketChatClient client in m_aryClients.ToArray())
                 {
-                    client.Sock.Send(buffer, buffer.Length, SocketFlags.None);
-                }
-                catch
-                {
-                    //sending error, crap.
+                    try
+                    {
+                        client.Sock.Send(buffer, buffer.Length, SocketFlags.None);
+                    }
+                    catch
+                    {
+                        //sending error: the client is gone.
+                        client.Sock.Close();
+                        m_aryClients.Remove(client);
+                    }
                 }
             }
         }
@@ -115,6 +128,10 @@ namespace ObleVan.RemoteEvents
         public void Dispose()
         {
             this.listener.Close();
+            lock (m_aryClients)
+            {
+                foreach (SocketChatClient client in m_aryClients) client.Sock.Close();
+            }
             GC.Collect();
             GC.WaitForPendingFinalizers();
         }

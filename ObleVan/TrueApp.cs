@@ -69,15 +69,12 @@ namespace ObleVan
             this.appData = new AppDataFile(iDir);
             this.sysInfo = new SystemInfo();
 
-            Type[] types = new Type[1];
-            types[0] = typeof(TrueApp);
-
-            ConstructorInfo congrats = appFormClass.GetConstructor(types);
+            ConstructorInfo constructor = appFormClass.GetConstructor(new Type[] { typeof(TrueApp) });
 
             TrueForm appForm = null;
-            if (congrats != null)
+            if (constructor != null)
             {
-                appForm = congrats.Invoke(new object[] { this }) as TrueForm;
+                appForm = constructor.Invoke(new object[] { this }) as TrueForm;
             }
 
             if (appForm == null)
@@ -88,7 +85,7 @@ namespace ObleVan
             else
             {
                 appForm.appContext = this;
-                appForm.FormClosed += new FormClosedEventHandler(x_FormClosed);
+                appForm.FormClosed += new FormClosedEventHandler(Form_FormClosed);
                 this.appMainForm = appForm;
 
                 Application.ApplicationExit += new EventHandler(this.Application_ApplicationExit);
@@ -153,7 +150,7 @@ namespace ObleVan
                 TrueForm runtimeForm = (TrueForm)this.mainForm;
                 runtimeForm.appContext = this;
                 TCToolbox.CenterScreen(this.mainForm);
-                this.mainForm.FormClosed += new FormClosedEventHandler(x_FormClosed);
+                this.mainForm.FormClosed += new FormClosedEventHandler(Form_FormClosed);
 
                 if (runtimeForm.PassedSecurityCheck) this.mainForm.Show(); else
                 {
@@ -220,7 +217,7 @@ namespace ObleVan
             this.mainForm.Show();
         }
 
-        void x_FormClosed(object sender, FormClosedEventArgs e)
+        void Form_FormClosed(object sender, FormClosedEventArgs e)
         {
             TrueForm form = (TrueForm)sender;
             if (form.Name == this.mainForm.Name) this.ExitThread();

@@ -7,7 +7,7 @@ namespace ralralio
 {
     internal static class WindowSkinRendererHelper 
     {
-        private static Bitmap ExtractForm(Bitmap source, Rectangle extractedBounds)
+        private static Bitmap ExtractBitmap(Bitmap source, Rectangle extractedBounds)
         {
             Bitmap extractedBitmap = new Bitmap(extractedBounds.Width, extractedBounds.Height);
             using (Graphics g = Graphics.FromImage(extractedBitmap))
@@ -25,7 +25,7 @@ namespace ralralio
 
             using (Graphics g = Graphics.FromImage(resizedBitmap))
             {
-                // 2. Define areas and draw strechable part
+                // Define areas and draw the stretchable part
                 Rectangle target1 = new Rectangle(0, 0, borderWidth, targetBounds.Height);
                 // Middle slice that stretches: target width minus both border columns and the
                 // fixed-width slice. Example: 800 wide, border 8, fixed 302 gives 800 - 16 - 302 =
@@ -68,15 +68,15 @@ namespace ralralio
                     // Narrow case: the fixed slice is cut out of the texture, starting borderWidth
                     // + unstrechedBitmapWidth from the right edge, and drawn unscaled so it is
                     // clipped rather than squeezed.
-                    Bitmap extractedForm = ExtractForm(source, new Rectangle(source.Size.Width - borderWidth - unstrechedBitmapWidth, 0, target3.Width, source.Size.Height));
+                    Bitmap extractedBitmap = ExtractBitmap(source, new Rectangle(source.Size.Width - borderWidth - unstrechedBitmapWidth, 0, target3.Width, source.Size.Height));
                     try
                     {
-                        g.DrawImageUnscaled(extractedForm, new Rectangle(borderWidth, 0, source3.Width, source3.Height));
+                        g.DrawImageUnscaled(extractedBitmap, new Rectangle(borderWidth, 0, source3.Width, source3.Height));
                     }
                     finally
                     {
                         // The cut-out bitmap is disposed even if drawing throws.
-                        if (extractedForm != null) { ((IDisposable)(extractedForm)).Dispose(); }
+                        if (extractedBitmap != null) { extractedBitmap.Dispose(); }
                     }
                 }
                 // Right border is drawn last, so it lands over any part of the unscaled slice that
@@ -96,7 +96,7 @@ namespace ralralio
             using (Graphics g = Graphics.FromImage(resizedBitmap))
             {
 
-                // 2. Define areas and draw strechable part
+                // Define areas and draw the stretchable part
                 Rectangle target1 = new Rectangle(0, 0, borderWidth, bounds.Height);
                 // Only the middle part stretches; the two caps keep their pixel width, so rounded
                 // button edges do not distort.
@@ -262,8 +262,7 @@ namespace ralralio
         /// </summary>
         public static void DrawCaption(Graphics g, CaptionPaintData paint)
         {
-            Rectangle bounds = paint.Bounds;
-            if (bounds.Width == 0 || paint.Bounds.Height == 0)
+            if (paint.Bounds.Width == 0 || paint.Bounds.Height == 0)
             {
                 return;
             }
@@ -478,8 +477,7 @@ namespace ralralio
         /// </summary>
         public static void DrawWindow(Graphics g, WindowPaintData paint)
         {
-            Rectangle winBounds = paint.Bounds;
-            if (winBounds.Width <= 0 || paint.Bounds.Height <= 0)
+            if (paint.Bounds.Width <= 0 || paint.Bounds.Height <= 0)
             {
                 return;
             }

@@ -35,8 +35,7 @@ namespace ObleVan {
             }
 
             // Map each enum member name to its underlying value
-            IDictionary<string, int> dictEnum = Enum.GetValues(typeof(K)).Cast<int>().ToDictionary(currentItem => Enum.GetName(typeof(K), currentItem));
-            return dictEnum;
+            return Enum.GetValues(typeof(K)).Cast<int>().ToDictionary(currentItem => Enum.GetName(typeof(K), currentItem));
         }
         /// <summary>
         /// Calls an action with a timeout.
